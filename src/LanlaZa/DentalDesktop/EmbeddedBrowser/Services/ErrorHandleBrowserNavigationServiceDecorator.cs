@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Navigation;
+using CefSharp;
+using JetBrains.Annotations;
+using LanlaZa.DentalDesktop.DockFrame.API.Actions.Fluent;
+using LanlaZa.DentalDesktop.DockFrame.API.Factories;
+using LanlaZa.DentalDesktop.DockFrame.API.Navigation;
+using LanlaZa.DentalDesktop.EmbeddedBrowser.Providers;
+using Log = LanlaZa.ErrorHandling.Log;
+
+namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
+{
+    /// <inheritdoc cref="IBrowserNavigationService" />
+    [UsedImplicitly]
+    public class ErrorHandleBrowserNavigationServiceDecorator : IBrowserNavigationService
+    {
+        private readonly IBrowserNavigationService _browserNavigationService;
+        private readonly IBrowserProvider _browserProvider;
+        private readonly INavigator _navigator;
+        private readonly ICefErrorPageProvider _errorPageProvider;
+        private readonly IFactory<IFluentActionButtonInfo> _actionButtonFactory;
+        private readonly IEnumerable<CefErrorCode> _ignoredErrorCodesLanlaZa;
+
+        /// <inheritdoc cref="INavigationService"/>
+        public async Task<bool> NavigateAsync(
+            object content,
+            NavigationMode navigationMode,
+            CancellationToken token)
+        {
+            // Checked before any handler is attached, so an already-cancelled call leaves nothing
+            // behind.
+            if(token.IsCancellationRequested)
+            {
+                return false;
+            }
+
+            IWebBrowser browser = UiDispatcher.Invoke<IWebBrowser>(_browserProvider.GetBrowser);
+
+            if(browser.IsDisposed)
+            {
+                return false;
+            }
+
+            // Removing before adding keeps exactly one LoadError handler across repeated
+            // navigations.
+            browser.LoadError -= BrowserOnLoadError;
+            browser.LoadError += BrowserOnLoadError;
+            browser.FrameLoadEnd += BrowserOnFrameLoadEnd;
+
+            bool isAvailable = await _browserNavigationService
+                .NavigateAsync(content, navigationMode, token)
+                .ConfigureAwait(false);
+
+            // Detached here too, since the handler removes itself only when a frame actually
+            // finishes loading.
+            browser.FrameLoadEnd -= BrowserOnFrameLoadEnd;
+
+            return isAvailable;
+        }
+
+        /// <inheritdoc cref="INavigationService" />
+        public bool CanRefresh() => _browserNavigationService.CanRefresh();
+
+        /// <inheritdoc cref="INavigationService" />
+        public bool CanGoForward() => _browserNavigationService.CanGoForward();
+
+        /// <inheritdoc cref="INavigationService" />
+        public bool CanGoBack() => _browserNavigationService.CanGoBack();
+
+        /// <inheritdoc cref="IBrowserNavigationService" />
+        public void CleanupBrowser()
+        {
+            if(_browserProvider.IsBrowserDisposed)
+            {
+                return;
+            }
+
+            _browserProvider.GetBrowser().LoadError -= BrowserOnLoadError;
+
+            _browserNavigationService.CleanupBrowser();
+        }
+
+        private async void BrowserOnFrameLoadEnd(object sender, FrameLoadEndEventArgs e)
+        {
+            if(!(sender is IWebBrowser browser))
+            {
+                return;
+            }
+
+            browser.FrameLoadEnd -= BrowserOnFrameLoadEnd;
+
+            // Responses with a status code below 400 are treated as normal pages.
+            if(e.HttpStatusCode < 400)
+            {
+                return;
+            }
+
+            // Prevents a second error page if a load error is also raised for this navigation.
+            browser.LoadError -= BrowserOnLoadError;
+
+            string source = await browser.GetSourceAsync().ConfigureAwait(false);
+
+            // A body longer than 500 characters is taken to be a server-supplied error page and is
+            // shown as is, rather than being replaced.
+            if(source != null && source.Length > 500)
+            {
+                return;
+            }
+
+            ShowError(e.HttpStatusCode);
+        }
+
+        private void BrowserOnLoadError(object sender, LoadErrorEventArgs loadErrorEventArgs)
+        {
+            if(!IsOurError(loadErrorEventArgs))
+            {
+                return;
+            }
+
+            if(sender is IWebBrowser browser)
+            {
+                browser.LoadError -= BrowserOnLoadError;
+            }
+
+            // The CEF error code is passed on as an int, so error pages receive HTTP status codes
+            // and CEF codes through the same parameter.
+            ShowError((int)loadErrorEventArgs.ErrorCode);
+        }
+
+        private bool IsOurError(LoadErrorEventArgs loadErrorEventArgs)
+        {
+            // Errors in sub-frames such as embedded content do not replace the whole page.
+            if(!loadErrorEventArgs.Frame.IsMain)
+            {
+                return false;
+            }
+
+            return !_ignoredErrorCodesLanlaZa.Contains(loadErrorEventArgs.ErrorCode);
+        }
+
+        private void ShowError(int errorCode)
+        {
+            IFluentActionButtonInfo refreshButtonInfo = _actionButtonFactory.Create()
+                 .WithActionCommand(RefreshPage)
+                 .WithText(ResourceStrings.Reload);
+
+            UIElement errorPage =_errorPageProvider.GetErrorView(errorCode, refreshButtonInfo);
+
+            Log.WriteInfo($"Browser returned code: {errorCode}");
+
+            // The returned task is not awaited, so the handler does not wait for the error page to
+            // appear.
+            _navigator.GetDefaultNavigationService().NavigateAsync(
+                    errorPage,
+                    NavigationMode.New,
+                    CancellationToken.None)
+                .ConfigureAwait(false);
+        }
+
+        private void RefreshPage()
+        {
+            // Reload re-enters navigation through the frame, which attaches the error handlers
+            // again.
+            _navigator.RefreshAsync();
+        }
+    }
+}
