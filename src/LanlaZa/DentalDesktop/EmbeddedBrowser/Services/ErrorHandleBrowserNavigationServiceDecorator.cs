@@ -27,6 +27,32 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
         private readonly IFactory<IFluentActionButtonInfo> _actionButtonFactory;
         private readonly IEnumerable<CefErrorCode> _ignoredErrorCodesLanlaZa;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ErrorHandleBrowserNavigationServiceDecorator"/> class.
+        /// </summary>
+        /// <param name="browserNavigationService">The decorated navigation service.</param>
+        /// <param name="browserProvider">The web browser.</param>
+        /// <param name="navigator">The navigator that shows the error page and refreshes.</param>
+        /// <param name="errorPageProvider">The error page provider.</param>
+        /// <param name="actionButtonFactory">Makes the Reload button; the frame's own by default.</param>
+        /// <param name="ignoredErrorCodes">Load errors that are no page failure; by default Aborted,
+        /// raised when a new navigation cuts a load short or it turns into a download.</param>
+        public ErrorHandleBrowserNavigationServiceDecorator(
+            IBrowserNavigationService browserNavigationService,
+            IBrowserProvider browserProvider,
+            INavigator navigator,
+            ICefErrorPageProvider errorPageProvider,
+            IFactory<IFluentActionButtonInfo> actionButtonFactory = null,
+            IEnumerable<CefErrorCode> ignoredErrorCodes = null)
+        {
+            _browserNavigationService = browserNavigationService;
+            _browserProvider = browserProvider;
+            _navigator = navigator;
+            _errorPageProvider = errorPageProvider;
+            _actionButtonFactory = actionButtonFactory ?? new ActionButtonFactory();
+            _ignoredErrorCodesLanlaZa = ignoredErrorCodes ?? new[] { CefErrorCode.Aborted };
+        }
+
         /// <inheritdoc cref="INavigationService"/>
         public async Task<bool> NavigateAsync(
             object content,
