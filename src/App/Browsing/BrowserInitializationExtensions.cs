@@ -33,10 +33,15 @@ namespace App.Browsing
             }
 
             var completionSource = new TaskCompletionSource<bool>();
-            // Cancelling later ends the task even if the event never fires.
-            token.Register(() => completionSource.TrySetCanceled());
-
             DependencyPropertyChangedEventHandler onInitializedChanged = null;
+            // Cancelling later ends the task even if the event never fires, and detaches the
+            // handler on the UI thread, queued after the subscription below.
+            var registration = token.Register(() =>
+            {
+                completionSource.TrySetCanceled();
+                UiDispatcher.BeginInvoke(() => browser.IsBrowserInitializedChanged -= onInitializedChanged, true);
+            });
+
             onInitializedChanged = (sender, args) =>
             {
                 // Events after disposal are ignored, so the handler stays attached and the task
@@ -48,11 +53,24 @@ namespace App.Browsing
 
                 // Unsubscribes first so only one result is set.
                 browser.IsBrowserInitializedChanged -= onInitializedChanged;
-                completionSource.TrySetResult(browser.IsBrowserInitialized);
+                // A cancellation that set the task first releases nothing here, so it is not
+                // waited for.
+                if (completionSource.TrySetResult(browser.IsBrowserInitialized))
+                {
+                    registration.Dispose();
+                }
             };
 
-            // Subscription happens on the UI thread; a change before it lands is missed.
-            UiDispatcher.BeginInvoke(() => browser.IsBrowserInitializedChanged += onInitializedChanged, true);
+            // Subscription happens on the UI thread; a change that landed before it is caught by
+            // the check that follows.
+            UiDispatcher.BeginInvoke(() =>
+            {
+                browser.IsBrowserInitializedChanged += onInitializedChanged;
+                if (browser.IsBrowserInitialized)
+                {
+                    onInitializedChanged(browser, default(DependencyPropertyChangedEventArgs));
+                }
+            }, true);
 
             return completionSource.Task;
         }
