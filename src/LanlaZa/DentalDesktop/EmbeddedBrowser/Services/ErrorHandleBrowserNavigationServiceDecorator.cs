@@ -79,15 +79,18 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
             browser.LoadError += BrowserOnLoadError;
             browser.FrameLoadEnd += BrowserOnFrameLoadEnd;
 
-            bool isAvailable = await _browserNavigationService
-                .NavigateAsync(content, navigationMode, token)
-                .ConfigureAwait(false);
-
-            // Detached here too, since the handler removes itself only when a frame actually
-            // finishes loading.
-            browser.FrameLoadEnd -= BrowserOnFrameLoadEnd;
-
-            return isAvailable;
+            try
+            {
+                return await _browserNavigationService
+                    .NavigateAsync(content, navigationMode, token)
+                    .ConfigureAwait(false);
+            }
+            finally
+            {
+                // Detached here too, even when navigation throws, since the handler removes itself
+                // only when the main frame actually finishes loading.
+                browser.FrameLoadEnd -= BrowserOnFrameLoadEnd;
+            }
         }
 
         /// <inheritdoc cref="INavigationService" />
@@ -115,6 +118,12 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
         private async void BrowserOnFrameLoadEnd(object sender, FrameLoadEndEventArgs e)
         {
             if(!(sender is IWebBrowser browser))
+            {
+                return;
+            }
+
+            // Sub-frames such as embedded content neither end the wait for the page nor replace it.
+            if(!e.Frame.IsMain)
             {
                 return;
             }
