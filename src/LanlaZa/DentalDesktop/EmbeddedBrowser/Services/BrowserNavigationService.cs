@@ -40,9 +40,10 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
         {
             // The browser control is read on the UI thread because it is a WPF element.
             IWebBrowser browser = UiDispatcher.Invoke<IWebBrowser>(_browserProvider.GetBrowser);
-            // The completion source settles once, on whichever comes first: FrameLoadEnd, the end
-            // of loading, or cancellation.
+            // The completion source settles once, on whichever comes first: the main frame's
+            // FrameLoadEnd, the end of loading, or cancellation.
             var taskCompletionSource = new TaskCompletionSource<bool>(token);
+            var registration = default(CancellationTokenRegistration);
 
             try
             {
@@ -82,7 +83,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
 
                 // Cancellation detaches both handlers so a load finishing later cannot complete
                 // the task again.
-                token.Register(() =>
+                registration = token.Register(() =>
                 {
                     Unregister();
                     taskCompletionSource.TrySetCanceled();
@@ -108,12 +109,20 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
             }
             finally
             {
-                // Runs on every exit path so the handlers never outlive this call.
+                // Runs on every exit path so the handlers and the token registration never
+                // outlive this call.
                 Unregister();
+                registration.Dispose();
             }
 
             void BrowserOnFrameLoadEnd(object sender, FrameLoadEndEventArgs e)
             {
+                // Sub-frames that finish first do not settle the main page's result.
+                if(!e.Frame.IsMain)
+                {
+                    return;
+                }
+
                 Unregister();
 
                 // Status codes below 400 count as success; for example 200 gives true and 404
