@@ -18,13 +18,17 @@ namespace App.Browsing
 
         public void Register(StyleAddition styleAddition)
         {
-            // Duplicates are ignored; equality follows StyleAddition's own Equals.
-            if (styleAdditions.Contains(styleAddition))
+            // Duplicates are ignored; equality follows StyleAddition's own Equals. The list is
+            // locked because the engine reads it on its resource thread.
+            lock (styleAdditions)
             {
-                return;
-            }
+                if (styleAdditions.Contains(styleAddition))
+                {
+                    return;
+                }
 
-            styleAdditions.Add(styleAddition);
+                styleAdditions.Add(styleAddition);
+            }
         }
 
         protected override IResponseFilter GetResourceResponseFilter(
@@ -38,7 +42,11 @@ namespace App.Browsing
 
             // The first registered addition whose pattern matches wins, and a pattern matching
             // anywhere in the URL counts.
-            var addition = styleAdditions.FirstOrDefault(x => Regex.Match(request.Url, x.Url).Success);
+            StyleAddition addition;
+            lock (styleAdditions)
+            {
+                addition = styleAdditions.FirstOrDefault(x => Regex.Match(request.Url, x.Url).Success);
+            }
 
             if (addition == null)
             {
