@@ -10,7 +10,9 @@ namespace App.Browsing {
 			try {
 				// A missing or unreachable print queue throws; it is logged and reported as no
 				// default printer.
-				return !string.IsNullOrEmpty(System.Printing.LocalPrintServer.GetDefaultPrintQueue().FullName);
+				using (var queue = System.Printing.LocalPrintServer.GetDefaultPrintQueue()) {
+					return !string.IsNullOrEmpty(queue.FullName);
+				}
 			} catch (Exception e) {
 				Log.Error(e.Message);
 				return false;
@@ -19,7 +21,7 @@ namespace App.Browsing {
 
 		public void ShowDevicesAndPrintersSettings() {
 			// Opens the Devices and Printers panel so the user can choose a default printer.
-			Process.Start(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"control.exe"), "/name Microsoft.DevicesAndPrinters");
+			Process.Start(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"control.exe"), "/name Microsoft.DevicesAndPrinters")?.Dispose();
 		}
 
 		public void PrintHtmlDocument(Uri uri) {
