@@ -8,9 +8,9 @@ namespace App.Browsing
     {
         private readonly IWebBrowser webBrowser;
 
-        public DeveloperToolsManager(IWebBrowser iWebBrowser)
+        public DeveloperToolsManager(IWebBrowser browser)
         {
-            webBrowser = iWebBrowser ?? throw new ArgumentNullException("webBrowser");
+            webBrowser = browser ?? throw new ArgumentNullException("webBrowser");
         }
 
         public void ShowDeveloperTools()

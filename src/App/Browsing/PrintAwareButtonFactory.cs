@@ -23,9 +23,9 @@ namespace App.Browsing
         {
             // A new printer wrapper is made for each button, and the action uses that same
             // instance.
-            var print = new DevicesAndPrintersWrapper();
+            var printer = new DevicesAndPrintersWrapper();
 
-            return new PrintButtonInfo(new IconProvider(), print, address, () => ShowPrintingDialogWindow(print));
+            return new PrintButtonInfo(new IconProvider(), printer, address, () => ShowPrintingDialogWindow(printer));
         }
 
         private void ShowPrintingDialogWindow(IDevicesAndPrintersWrapper printer)

@@ -25,7 +25,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
             _cef = cef;
             // Deferring creation keeps CEF initialization off the constructor path until a browser
             // is actually needed.
-            _view = new Lazy<BrowserView>(CreateWebBrowser);
+            _view = new Lazy<BrowserView>(CreateBrowserView);
         }
 
         public bool IsBrowserDisposed => _view.Value.WebBrowser.IsDisposed;
@@ -63,7 +63,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
             return _view.Value.WebBrowser;
         }
 
-        private BrowserView CreateWebBrowser()
+        private BrowserView CreateBrowserView()
         {
             // CEF must be initialized before the first ChromiumWebBrowser is constructed.
             _cef.InitializeCef(ApplicationServices.ConnectionSetup);

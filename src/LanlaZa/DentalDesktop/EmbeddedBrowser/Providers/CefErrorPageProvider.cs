@@ -13,7 +13,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
     public sealed class CefErrorPageProvider : ICefErrorPageProvider
     {
         private readonly ErrorInfoViewModel _errorInfo;
-        private readonly ErrorPage _error;
+        private readonly ErrorPage _errorPage;
 
         /// <summary>
         /// Positive keys are HTTP status codes; negative keys are Chromium network error codes. Any
@@ -48,7 +48,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
             _errorInfo = new ErrorInfoViewModel();
             // The page is a WPF element and must be created on the UI thread, even when the
             // provider is built elsewhere.
-            _error = UiDispatcher.Invoke(() => new ErrorPage { DataContext = _errorInfo });
+            _errorPage = UiDispatcher.Invoke(() => new ErrorPage { DataContext = _errorInfo });
         }
 
         public UIElement GetErrorView(int errorCode, params IActionButtonInfo[] buttons)
@@ -63,7 +63,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
             _errorInfo.Buttons.Clear();
             _errorInfo.Buttons.AddRange(buttons);
 
-            return _error;
+            return _errorPage;
         }
 
         internal static (string header, string message) GetErrorMessage(int errorCode)

@@ -25,7 +25,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
         private readonly INavigator _navigator;
         private readonly ICefErrorPageProvider _errorPageProvider;
         private readonly IFactory<IFluentActionButtonInfo> _actionButtonFactory;
-        private readonly IEnumerable<CefErrorCode> _ignoredErrorCodesLanlaZa;
+        private readonly IEnumerable<CefErrorCode> _ignoredErrorCodes;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ErrorHandleBrowserNavigationServiceDecorator"/> class.
@@ -50,7 +50,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
             _navigator = navigator;
             _errorPageProvider = errorPageProvider;
             _actionButtonFactory = actionButtonFactory ?? new ActionButtonFactory();
-            _ignoredErrorCodesLanlaZa = ignoredErrorCodes ?? new[] { CefErrorCode.Aborted };
+            _ignoredErrorCodes = ignoredErrorCodes ?? new[] { CefErrorCode.Aborted };
         }
 
         /// <inheritdoc cref="INavigationService"/>
@@ -176,7 +176,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
                 return false;
             }
 
-            return !_ignoredErrorCodesLanlaZa.Contains(loadErrorEventArgs.ErrorCode);
+            return !_ignoredErrorCodes.Contains(loadErrorEventArgs.ErrorCode);
         }
 
         private void ShowError(int errorCode)

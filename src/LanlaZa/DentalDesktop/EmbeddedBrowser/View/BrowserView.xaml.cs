@@ -17,7 +17,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.View
             nameof(WebBrowserControl),
             typeof(ChromiumWebBrowser),
             typeof(BrowserView),
-            new PropertyMetadata(null, WebViewControlChanged));
+            new PropertyMetadata(null, WebBrowserControlChanged));
 
         private ChromiumWebBrowser _webBrowser;
 
@@ -40,7 +40,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.View
         /// leaves the view without Back/Forward requery wiring; a null new value returns early and
         /// leaves the old browser's handlers attached.
         /// </summary>
-        private static void WebViewControlChanged([NotNull] DependencyObject d, [NotNull] DependencyPropertyChangedEventArgs e)
+        private static void WebBrowserControlChanged([NotNull] DependencyObject d, [NotNull] DependencyPropertyChangedEventArgs e)
         {
             if(!(e.NewValue is ChromiumWebBrowser browser))
             {
