@@ -3,8 +3,6 @@ using System;
 using System.IO;
 using System.Text;
 
-using CeFilterStatus = CefSharp.FilterStatus;
-
 namespace App.Browsing
 {
     /// <summary>
@@ -33,14 +31,14 @@ namespace App.Browsing
             return true;
         }
 
-        public CeFilterStatus Filter(Stream dataIn, out long dataInRead, Stream dataOut, out long dataOutWritten)
+        public FilterStatus Filter(Stream dataIn, out long dataInRead, Stream dataOut, out long dataOutWritten)
         {
             // A null input stream ends the filter without writing anything.
             if (dataIn == null)
             {
                 dataInRead = 0L;
                 dataOutWritten = 0L;
-                return CeFilterStatus.Done;
+                return FilterStatus.Done;
             }
             // The first call consumes no input and writes only the style text, then asks for more
             // data so the page body follows it.
@@ -53,7 +51,7 @@ namespace App.Browsing
                 dataOutWritten = Math.Min(head.Length, dataOut.Length);
                 dataOut.Write(head, 0, (int)dataOutWritten);
                 headerWritten = true;
-                return CeFilterStatus.NeedMoreData;
+                return FilterStatus.NeedMoreData;
             }
             //We have wtritten out the style we need so continue
             //and just copy out rest of the stream.
@@ -66,9 +64,9 @@ namespace App.Browsing
             // of room, this call copies 4 and returns NeedMoreData.
             if (dataInRead < dataIn.Length)
             {
-                return CeFilterStatus.NeedMoreData;
+                return FilterStatus.NeedMoreData;
             }
-            return CeFilterStatus.Done;
+            return FilterStatus.Done;
         }
 
         void IDisposable.Dispose()

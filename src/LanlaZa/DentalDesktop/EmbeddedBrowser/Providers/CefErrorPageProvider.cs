@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using CefSharp;
 using LanlaZa.DataStructures;
 using LanlaZa.DentalDesktop.DockFrame.API.Actions;
 using LanlaZa.DentalDesktop.EmbeddedBrowser.View;
@@ -30,15 +31,15 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
                 { 500, (ResourceStrings.InternalServerError, ResourceStrings.PleaseTryAgainLater) },
                 { 503, (ResourceStrings.ServiceUnavailable, ResourceStrings.PleaseTryAgainLater) },
                 {
-                    -106,
+                    (int)CefErrorCode.InternetDisconnected,
                     (ResourceStrings.NoNetworkConnection, ResourceStrings.NetworkConnectionNotAvailable)
                 },
                 {
-                    -138,
+                    (int)CefErrorCode.NetworkAccessDenied,
                     (ResourceStrings.NoNetworkConnection, ResourceStrings.NetworkConnectionNotAvailable)
                 },
                 {
-                    -6,
+                    (int)CefErrorCode.FileNotFound,
                     (DocumentationStrings.WeAreSorry, DocumentationStrings.UnableToLoadFile)
                 }
             };
