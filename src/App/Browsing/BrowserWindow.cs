@@ -73,17 +73,13 @@ namespace App.Browsing {
 		}
 
 		public void Show() {
-			var dockPage = GenerateDockPage(EmbeddedBrowser.Address);
-
-			frame.Navigator.NavigateAsync(dockPage);
+			frame.Navigator.NavigateAsync(GenerateDockPage(EmbeddedBrowser.Address));
 			frame.Dock = DockType.Full;
 			frame.Show();
 		}
 
 		public void ShowDialog() {
-			var dockPage = GenerateDockPage(EmbeddedBrowser.Address);
-
-			frame.Navigator.NavigateAsync(dockPage);
+			frame.Navigator.NavigateAsync(GenerateDockPage(EmbeddedBrowser.Address));
 			frame.Dock = DockType.Full;
 			frame.ShowDialog();
 		}
@@ -99,9 +95,7 @@ namespace App.Browsing {
 				return frame.HomePage.Content as string;
 			}
 			set {
-				var dockPage = GenerateDockPage(value);
-
-				frame.HomePage = dockPage;
+				frame.HomePage = GenerateDockPage(value);
 			}
 		}
 

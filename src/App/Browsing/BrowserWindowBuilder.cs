@@ -34,8 +34,7 @@ namespace App.Browsing
                 }
             };
 
-            var provider = new WebBrowserProvider(_view);
-            _window = new BrowserWindow(provider, registry);
+            _window = new BrowserWindow(new WebBrowserProvider(_view), registry);
             _view.DataContext = _window;
         }
 
@@ -70,8 +69,7 @@ namespace App.Browsing
         {
             // Get should be called once, after all options, since each call assigns a new request
             // context.
-            var requestContext = _cefInitializer.CreateRequestContext(_isAnonymous);
-            _view.WebBrowser.RequestContext = requestContext;
+            _view.WebBrowser.RequestContext = _cefInitializer.CreateRequestContext(_isAnonymous);
             return _window;
         }
     }

@@ -37,10 +37,8 @@ namespace App.Browsing
                 return false;
             }
 
-            var files = dialog.Show();
-
             // The chosen files go back to the page with the filter index unchanged.
-            callback.Continue(selectedAcceptFilter, files.ToList());
+            callback.Continue(selectedAcceptFilter, dialog.Show().ToList());
 
             // True means the callback has been answered and CEF must not show its own dialog.
             return true;

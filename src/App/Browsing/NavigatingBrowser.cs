@@ -32,8 +32,7 @@ namespace App.Browsing {
 
 			// A new dock page is pushed rather than loading into the current one, so Back returns
 			// to the previous page.
-			var page = pageFactory.Create().WithContent(url);
-			navigator.NavigateAsync(page);
+			navigator.NavigateAsync(pageFactory.Create().WithContent(url));
 		}
 
 		public void Back() {

@@ -31,12 +31,10 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Factories
 
         public IFluentDockPage Create()
         {
-            var page = _pageFactory.Create()
+            return _pageFactory.Create()
                 .WithNavigationService(_navigationService)
                 .WithNavigationHandler(_navigationHandler)
                 .WithFrameHandler(_frameHandler);
-
-            return page;
         }
     }
 }

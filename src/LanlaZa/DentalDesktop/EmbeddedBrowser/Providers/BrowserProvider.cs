@@ -67,25 +67,21 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
         {
             // CEF must be initialized before the first ChromiumWebBrowser is constructed.
             _cef.InitializeCef(ApplicationServices.ConnectionSetup);
-            var element = new BrowserView
+            return new BrowserView
             {
                 WebBrowserControl = CreateChromiumWebBrowser()
             };
-
-            return element;
         }
 
         private ChromiumWebBrowser CreateChromiumWebBrowser()
         {
-            var chromium = new ChromiumWebBrowser
+            return new ChromiumWebBrowser
             {
                 LifeSpanHandler = new SameWindowPopupHandler(),
                 MenuHandler = new NoContextMenuHandler(),
                 JsDialogHandler = new JsAlertHandler(),
                 RequestContext = _cef.CreateRequestContext(false)
             };
-
-            return chromium;
         }
     }
 }

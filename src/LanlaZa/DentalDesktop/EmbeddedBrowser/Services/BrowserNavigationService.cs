@@ -39,7 +39,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
             CancellationToken token)
         {
             // The browser control is read on the UI thread because it is a WPF element.
-            IWebBrowser browser = UiDispatcher.Invoke<IWebBrowser>(_browserProvider.GetBrowser);
+            IWebBrowser browser = UiDispatcher.Invoke(_browserProvider.GetBrowser);
             // The completion source settles once, on whichever comes first: the main frame's
             // FrameLoadEnd, the end of loading, or cancellation.
             var taskCompletionSource = new TaskCompletionSource<bool>(token);

@@ -66,7 +66,7 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Services
                 return false;
             }
 
-            IWebBrowser browser = UiDispatcher.Invoke<IWebBrowser>(_browserProvider.GetBrowser);
+            IWebBrowser browser = UiDispatcher.Invoke(_browserProvider.GetBrowser);
 
             if(browser.IsDisposed)
             {
