@@ -31,7 +31,7 @@ namespace App.Browsing
         }
 
         public IJavascriptObjectBinder JavascriptObjectBinder { get; }
-        public LanlaZa.DentalDesktop.WebBrowserApi.BrowserBehavior.IStyleInjector StyleInjector { get; }
+        public IStyleInjector StyleInjector { get; }
         public IDeveloperToolsManager DeveloperToolsManager { get; }
 
 

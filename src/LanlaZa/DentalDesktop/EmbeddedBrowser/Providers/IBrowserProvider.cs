@@ -20,12 +20,12 @@ namespace LanlaZa.DentalDesktop.EmbeddedBrowser.Providers
         /// </summary>
         /// <param name="token">Cancelation token.</param>
         /// <returns>Task.</returns>
-        System.Threading.Tasks.Task WaitForInitialization(CancellationToken token);
+        Task WaitForInitialization(CancellationToken token);
 
         /// <summary>
         /// Returns the visual element that hosts the browser.
         /// </summary>
-        System.Windows.UIElement GetView();
+        UIElement GetView();
 
         IWebBrowser GetBrowser();
     }
